@@ -1,9 +1,4 @@
-using Hardcodet.Wpf.TaskbarNotification;
-using KeywordAnalysisManager.Cafe_Api;
 using KeywordAnalysisManager.Model;
-using KeywordAnalysisManager.Network;
-using KeywordAnalysisManager.NvApi;
-using KeywordAnalysisManager.Popup_Render;
 using KeywordAnalysisManager.WindowView;
 using Microsoft.Win32;
 using Newtonsoft.Json;

@@ -250,7 +250,7 @@ namespace KeywordAnalysisManager.Helper
 
         public static RepData LoginCHK(string userId, string userPwd)
         {
-            RepData retData = new RepData() { Data = new MyInfoType() };
+            RepData retData = new RepData() { Data = new MyInfo() };
             try
             {
                 var param = new Dictionary<string, string>() {

@@ -44,7 +44,7 @@ namespace KeywordAnalysisManager.ViewModel
                     //쓰레드 일시정지
                     CurrentWorker.Suspend();
 
-                    Module_Main.ShowMessageBox(message: "작업을 일시정지 하였습니다.");
+                    Module_Main.ShowMessageBox(null, "작업을 일시정지 하였습니다.");
                 }
             }
             catch (ThreadAbortException)
@@ -53,7 +53,7 @@ namespace KeywordAnalysisManager.ViewModel
             catch (Exception ex)
             {
                 Module_Main.SaveExceptionMessage(ex.ToString());
-                Module_Main.ShowMessageBox(message: "잠시 후 다시 시도해주세요.");
+                Module_Main.ShowMessageBox(null, "잠시 후 다시 시도해주세요.");
             }
         }
         #endregion
@@ -82,7 +82,7 @@ namespace KeywordAnalysisManager.ViewModel
                     ProgressBarMaxValue = 1;
                     ProgressBarValue = 0;
 
-                    Module_Main.ShowMessageBox(message: "작업을 정지 하였습니다.");
+                    Module_Main.ShowMessageBox(null, "작업을 정지 하였습니다.");
                 }
             }
             catch (ThreadAbortException)
@@ -91,7 +91,7 @@ namespace KeywordAnalysisManager.ViewModel
             catch (Exception ex)
             {
                 Module_Main.SaveExceptionMessage(ex.ToString());
-                Module_Main.ShowMessageBox(message: "잠시 후 다시 시도해주세요.");
+                Module_Main.ShowMessageBox(null, "잠시 후 다시 시도해주세요.");
             }
         }
         #endregion
@@ -115,7 +115,7 @@ namespace KeywordAnalysisManager.ViewModel
 
                 if (ResultDatas.Count < 1)
                 {
-                    Module_Main.ShowMessageBox(message: "삭제 할 항목이 없습니다.");
+                    Module_Main.ShowMessageBox(null, "삭제 할 항목이 없습니다.");
                     return;
                 }
 
@@ -128,7 +128,7 @@ namespace KeywordAnalysisManager.ViewModel
 
                 if (ResultDatas.Count(x => x.Checked) < 1)
                 {
-                    Module_Main.ShowMessageBox(message: "삭제 할 항목을 체크 해주세요.");
+                    Module_Main.ShowMessageBox(null, "삭제 할 항목을 체크 해주세요.");
                     return;
                 }
 
@@ -158,7 +158,7 @@ namespace KeywordAnalysisManager.ViewModel
             catch (Exception ex)
             {
                 Module_Main.SaveExceptionMessage(ex.ToString());
-                Module_Main.ShowMessageBox(message: "잠시 후 다시 시도해주세요.");
+                Module_Main.ShowMessageBox(null, "잠시 후 다시 시도해주세요.");
             }
         }
         #endregion
@@ -1104,14 +1104,14 @@ namespace KeywordAnalysisManager.ViewModel
                     {
                         foreach (var t3 in tmp3)
                         {
-                            if (CheckEmpty(t1.keyword + t4.keyword + " " + t3.keyword))
+                            if (CheckEmpty(t1.keyword + t4.keyword + t3.keyword))
                             {
                                 continue;
                             }
 
                             if (rs.Count < maxcnt)
                             {
-                                rs.Add(new ResultData() { RelationKeyword = t1.keyword + t4.keyword + " " + t3.keyword });
+                                rs.Add(new ResultData() { RelationKeyword = t1.keyword + t4.keyword + t3.keyword });
                             }
                             else
                             {

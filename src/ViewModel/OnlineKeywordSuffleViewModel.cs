@@ -19,6 +19,185 @@ namespace KeywordAnalysisManager.ViewModel
 {
     public partial class OnlineKeywordSuffleViewModel : ObservableObject, IPageViewModel
     {
+        #region 속성
+        private readonly string _FileNameA = "TargetKeywordsA";
+        private readonly string _FileNameB = "TargetKeywordsB";
+        private readonly string _FileNameC = "TargetKeywordsC";
+        private readonly string _FileNameD = "TargetKeywordsD";
+
+        public ObservableCollection<KeywordData> TargetKeywordsA { get; set; }
+        public ObservableCollection<KeywordData> TargetKeywordsB { get; set; }
+        public ObservableCollection<KeywordData> TargetKeywordsC { get; set; }
+        public ObservableCollection<KeywordData> TargetKeywordsD { get; set; }
+        public ObservableCollection<KeywordData> TargetKeywordsE { get; set; }
+
+        public ObservableCollection<ResultData> ResultDatas { get; set; }
+
+        /// <summary>
+        /// 입력 중인 키워드 (데이터 A ~ E)
+        /// </summary>
+        public string InputKeywordA { get; set; } = string.Empty;
+        public string InputKeywordB { get; set; } = string.Empty;
+        public string InputKeywordC { get; set; } = string.Empty;
+        public string InputKeywordD { get; set; } = string.Empty;
+        public string InputKeywordE { get; set; } = string.Empty;
+
+        /// <summary>
+        /// 조합 방식 (1=A, 2=B, 3=C, 4=D 순서)
+        /// </summary>
+        public bool Rule1 { get; set; }
+        public bool Rule2 { get; set; }
+        public bool Rule3 { get; set; }
+        public bool Rule4 { get; set; }
+        public bool Rule12 { get; set; }
+        public bool Rule13 { get; set; }
+        public bool Rule14 { get; set; }
+        public bool Rule21 { get; set; }
+        public bool Rule23 { get; set; }
+        public bool Rule24 { get; set; }
+        public bool Rule31 { get; set; }
+        public bool Rule32 { get; set; }
+        public bool Rule34 { get; set; }
+        public bool Rule41 { get; set; }
+        public bool Rule42 { get; set; }
+        public bool Rule43 { get; set; }
+        public bool Rule123 { get; set; }
+        public bool Rule124 { get; set; }
+        public bool Rule132 { get; set; }
+        public bool Rule134 { get; set; }
+        public bool Rule142 { get; set; }
+        public bool Rule143 { get; set; }
+        public bool Rule213 { get; set; }
+        public bool Rule214 { get; set; }
+        public bool Rule231 { get; set; }
+        public bool Rule234 { get; set; }
+        public bool Rule241 { get; set; }
+        public bool Rule243 { get; set; }
+        public bool Rule312 { get; set; }
+        public bool Rule314 { get; set; }
+        public bool Rule321 { get; set; }
+        public bool Rule324 { get; set; }
+        public bool Rule341 { get; set; }
+        public bool Rule342 { get; set; }
+        public bool Rule412 { get; set; }
+        public bool Rule413 { get; set; }
+        public bool Rule421 { get; set; }
+        public bool Rule423 { get; set; }
+        public bool Rule431 { get; set; }
+        public bool Rule432 { get; set; }
+        public bool Rule1234 { get; set; }
+        public bool Rule1243 { get; set; }
+        public bool Rule1324 { get; set; }
+        public bool Rule1342 { get; set; }
+        public bool Rule1423 { get; set; }
+        public bool Rule1432 { get; set; }
+        public bool Rule2134 { get; set; }
+        public bool Rule2143 { get; set; }
+        public bool Rule2314 { get; set; }
+        public bool Rule2341 { get; set; }
+        public bool Rule2413 { get; set; }
+        public bool Rule2431 { get; set; }
+        public bool Rule3124 { get; set; }
+        public bool Rule3142 { get; set; }
+        public bool Rule3214 { get; set; }
+        public bool Rule3241 { get; set; }
+        public bool Rule3412 { get; set; }
+        public bool Rule3421 { get; set; }
+        public bool Rule4123 { get; set; }
+        public bool Rule4132 { get; set; }
+        public bool Rule4213 { get; set; }
+        public bool Rule4231 { get; set; }
+        public bool Rule4312 { get; set; }
+        public bool Rule4321 { get; set; }
+
+        private int _ProgressBarValue;
+        public int ProgressBarValue
+        {
+            get { return _ProgressBarValue; }
+            set { _ProgressBarValue = value; OnPropertyChanged(); }
+        }
+
+        private int _ProgressBarMaxValue = 1;
+        public int ProgressBarMaxValue
+        {
+            get { return _ProgressBarMaxValue; }
+            set { _ProgressBarMaxValue = value; OnPropertyChanged(); }
+        }
+
+        private string _StatusText = string.Empty;
+        public string StatusText
+        {
+            get { return _StatusText; }
+            set { _StatusText = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>
+        /// 키워드 조합 작업 쓰레드
+        /// </summary>
+        public Thread CurrentWorker { get; set; }
+
+        /// <summary>
+        /// 결과가 추가될 때마다 결과 목록을 맨 아래로 스크롤하도록 뷰에 알립니다.
+        /// </summary>
+        public event Action ScrollToBottomRequestedE;
+        #endregion
+
+        #region 커맨드
+        public RelayCommand AddKeywordACommand { get; }
+        public RelayCommand AddKeywordBCommand { get; }
+        public RelayCommand AddKeywordCCommand { get; }
+        public RelayCommand AddKeywordDCommand { get; }
+        public RelayCommand AddKeywordECommand { get; }
+        public RelayCommand TargetKeywordSelDelACommand { get; }
+        public RelayCommand TargetKeywordSelDelBCommand { get; }
+        public RelayCommand TargetKeywordSelDelCCommand { get; }
+        public RelayCommand TargetKeywordSelDelDCommand { get; }
+        public RelayCommand TargetKeywordSelDelECommand { get; }
+        public RelayCommand TargetKeywordAllDelACommand { get; }
+        public RelayCommand TargetKeywordAllDelBCommand { get; }
+        public RelayCommand TargetKeywordAllDelCCommand { get; }
+        public RelayCommand TargetKeywordAllDelDCommand { get; }
+        public RelayCommand TargetKeywordAllDelECommand { get; }
+        public RelayCommand WorkStartCommand { get; }
+        public RelayCommand WorkPauseCommand { get; }
+        public RelayCommand WorkStopCommand { get; }
+        public RelayCommand ResultDatasSelDelCommand { get; }
+        public RelayCommand SaveExcelCommand { get; }
+        #endregion
+
+        #region 생성자
+        public OnlineKeywordSuffleViewModel()
+        {
+            TargetKeywordsA = new ObservableCollection<KeywordData>(Module_Main.LoadKeywordData(_FileNameA));
+            TargetKeywordsB = new ObservableCollection<KeywordData>(Module_Main.LoadKeywordData(_FileNameB));
+            TargetKeywordsC = new ObservableCollection<KeywordData>(Module_Main.LoadKeywordData(_FileNameC));
+            TargetKeywordsD = new ObservableCollection<KeywordData>(Module_Main.LoadKeywordData(_FileNameD));
+            TargetKeywordsE = new ObservableCollection<KeywordData>();
+            ResultDatas = new ObservableCollection<ResultData>();
+
+            AddKeywordACommand = new RelayCommand(x => { AddKeyword(TargetKeywordsA, InputKeywordA); Module_Main.SaveKeywordData(TargetKeywordsA.ToList(), _FileNameA); });
+            AddKeywordBCommand = new RelayCommand(x => { AddKeyword(TargetKeywordsB, InputKeywordB); Module_Main.SaveKeywordData(TargetKeywordsB.ToList(), _FileNameB); });
+            AddKeywordCCommand = new RelayCommand(x => { AddKeyword(TargetKeywordsC, InputKeywordC); Module_Main.SaveKeywordData(TargetKeywordsC.ToList(), _FileNameC); });
+            AddKeywordDCommand = new RelayCommand(x => { AddKeyword(TargetKeywordsD, InputKeywordD); Module_Main.SaveKeywordData(TargetKeywordsD.ToList(), _FileNameD); });
+            AddKeywordECommand = new RelayCommand(x => AddKeyword(TargetKeywordsE, InputKeywordE));
+            TargetKeywordSelDelACommand = new RelayCommand(x => TargetKeywordSelDelA());
+            TargetKeywordSelDelBCommand = new RelayCommand(x => TargetKeywordSelDelB());
+            TargetKeywordSelDelCCommand = new RelayCommand(x => TargetKeywordSelDelC());
+            TargetKeywordSelDelDCommand = new RelayCommand(x => TargetKeywordSelDelD());
+            TargetKeywordSelDelECommand = new RelayCommand(x => TargetKeywordSelDelE());
+            TargetKeywordAllDelACommand = new RelayCommand(x => TargetKeywordAllDelA());
+            TargetKeywordAllDelBCommand = new RelayCommand(x => TargetKeywordAllDelB());
+            TargetKeywordAllDelCCommand = new RelayCommand(x => TargetKeywordAllDelC());
+            TargetKeywordAllDelDCommand = new RelayCommand(x => TargetKeywordAllDelD());
+            TargetKeywordAllDelECommand = new RelayCommand(x => TargetKeywordAllDelE());
+            WorkStartCommand = new RelayCommand(x => WorkStart());
+            WorkPauseCommand = new RelayCommand(x => WorkPause());
+            WorkStopCommand = new RelayCommand(x => WorkStop());
+            ResultDatasSelDelCommand = new RelayCommand(x => ResultDatasSelDel());
+            SaveExcelCommand = new RelayCommand(x => SaveExcel());
+        }
+        #endregion
+
         #region 키워드 추가
         public void AddKeyword(ObservableCollection<KeywordData> keywordDatas, string Keyword)
         {

@@ -1,0 +1,6 @@
+namespace KeywordAnalysisManager.Model
+{
+    public class SearchSettingData
+    {
+    }
+}

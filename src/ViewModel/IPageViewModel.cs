@@ -1,0 +1,6 @@
+namespace KeywordAnalysisManager.ViewModel
+{
+    public interface IPageViewModel
+    {
+    }
+}
