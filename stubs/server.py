@@ -78,7 +78,7 @@ def naver_search(req):
         links = "".join(f'<li class="item"><a href="?query={quote(k)}" class="keyword"><div class="tit">{esc(k)}</div></a></li>'
                         for k in related(q))
         block = f'<div class="related_srch"><ul class="lst_related_srch _list_box">{links}</ul></div>' if links else ""
-    return 200, "text/html", f"<html><body><h2>{esc(q)}</h2>{block}</body></html>"
+    return 200, "text/html", f"<html><body>{block}</body></html>"
 
 
 def naver_autocomplete(req):
