@@ -268,18 +268,20 @@ namespace KeywordAnalysisManager
             try
             {
                 string ExePath = outputFile;
-                FileStream fsEncrypted = new FileStream(ExePath, FileMode.Create);
                 DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
-                CryptoStream cryptostream = new CryptoStream(fsEncrypted,
+                using (FileStream fsEncrypted = new FileStream(ExePath, FileMode.Create))
+                using (CryptoStream cryptostream = new CryptoStream(fsEncrypted,
                     DES.CreateEncryptor(DESKey, DESKey),
-                    CryptoStreamMode.Write);
-                FileStream fsInput = new FileStream(inputFile, FileMode.Open);
-                int data;
-                while ((data = fsInput.ReadByte()) != -1)
-                    cryptostream.WriteByte((byte)data);
-                fsInput.Close();
-                cryptostream.Close();
-                fsEncrypted.Close();
+                    CryptoStreamMode.Write))
+                using (FileStream fsInput = new FileStream(inputFile, FileMode.Open))
+                {
+                    int data;
+                    while ((data = fsInput.ReadByte()) != -1)
+                        cryptostream.WriteByte((byte)data);
+                    fsInput.Close();
+                    cryptostream.Close();
+                    fsEncrypted.Close();
+                }
             }
 
             catch
@@ -292,17 +294,17 @@ namespace KeywordAnalysisManager
         private void DecryptFile(String inputFile, String outputFile)
         {
             UnicodeEncoding UE = new UnicodeEncoding();
-            FileStream fsInput = new FileStream(inputFile, FileMode.Open);
-            CryptoStream cryptostream = new CryptoStream(fsInput, DES.CreateDecryptor(), CryptoStreamMode.Read);
-
-            FileStream fsDecrypted = new FileStream(outputFile, FileMode.Create);
-
-            int data;
-            while ((data = cryptostream.ReadByte()) != -1)
-                fsDecrypted.WriteByte((byte)data);
-            fsDecrypted.Close();
-            cryptostream.Close();
-            fsInput.Close();
+            using (FileStream fsInput = new FileStream(inputFile, FileMode.Open))
+            using (CryptoStream cryptostream = new CryptoStream(fsInput, DES.CreateDecryptor(), CryptoStreamMode.Read))
+            using (FileStream fsDecrypted = new FileStream(outputFile, FileMode.Create))
+            {
+                int data;
+                while ((data = cryptostream.ReadByte()) != -1)
+                    fsDecrypted.WriteByte((byte)data);
+                fsDecrypted.Close();
+                cryptostream.Close();
+                fsInput.Close();
+            }
         }
 
 

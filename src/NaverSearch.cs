@@ -251,7 +251,7 @@ namespace KeywordAnalysisManager
 
                     string jObject2 = htmlParser["props"]["pageProps"]["initialState"].ToString();
                     if (jObject2.IndexOf('"') == 0) jObject2 = jObject2.Substring(1);
-                    if (jObject2.LastIndexOf('"') == jObject2.Length - 1) jObject2 = jObject2.Substring(0, jObject2.Length - 21);
+                    if (jObject2.LastIndexOf('"') == jObject2.Length - 1) jObject2 = jObject2.Substring(0, jObject2.Length - 1);
 
                     htmlParser = JObject.Parse(jObject2);
 

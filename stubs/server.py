@@ -99,7 +99,9 @@ def naver_shopping(req):
             if ad:
                 item["adId"] = f"ad{i}"
             items.append({"item": item})
-        data = {"props": {"pageProps": {"initialState": {"compositeProducts": {"list": items}}}}}
+        # The state goes as quoted JSON text, the form whose quotes the shopping search strips.
+        state = '"' + as_json({"compositeProducts": {"list": items}}) + '"'
+        data = {"props": {"pageProps": {"initialState": state}}}
         return 200, "text/html", f'<html><body><script id="__NEXT_DATA__" type="application/json">{as_json(data)}</script></body></html>'
     rows = []
     for title, path, ad in found:

@@ -47,9 +47,9 @@ namespace KeywordAnalysisManager.ViewModel
                     return;
                 }
 
-                if (TargetKeywordsA.Count(x => x.Checked) < 1 ||
-                    TargetKeywordsB.Count(x => x.Checked) < 1 ||
-                    TargetKeywordsC.Count(x => x.Checked) < 1 ||
+                if (TargetKeywordsA.Count(x => x.Checked) < 1 &&
+                    TargetKeywordsB.Count(x => x.Checked) < 1 &&
+                    TargetKeywordsC.Count(x => x.Checked) < 1 &&
                     TargetKeywordsD.Count(x => x.Checked) < 1)
                 {
                     Module_Main.ShowMessageBox(null, "작업을 진행할 키워드를 추가 및 선택해주세요.");
@@ -106,6 +106,7 @@ namespace KeywordAnalysisManager.ViewModel
                     List<ResultData> CompleteKeywords = new List<ResultData>();
                     var LimitCount = 920779;
                     var IsLimit = false;
+                    var IsError = false;
 
                     try
                     {
@@ -724,14 +725,16 @@ namespace KeywordAnalysisManager.ViewModel
                     {
                         CompleteKeywords.Clear();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        IsError = true;
                         CompleteKeywords.Clear();
+                        Module_Main.ShowMessageBox("", "작업중 문제가 발생하여 작업을 중지합니다.", ex.ToString());
                         WorkStop();
                     }
                     finally
                     {
-                        StatusText = "[ 키워드조합 ] 작업완료";
+                        StatusText = IsError ? "[ 키워드조합 ] 작업정지" : "[ 키워드조합 ] 작업완료";
                         Console.WriteLine(CompleteKeywords.Count.ToString());
                     }
                 })
