@@ -11,7 +11,7 @@ namespace KeywordAnalysisManager.ViewModel
 {
     public partial class OnlineKeywordSuffleViewModel : ObservableObject, IPageViewModel
     {
-        #region work rule
+        #region 작업 룰
         public void WorkRule234(List<KeywordData> tmp2, List<KeywordData> tmp3, List<KeywordData> tmp4, int maxcnt, List<ResultData> rs)
         {
             try
