@@ -8,7 +8,7 @@ namespace KeywordAnalysisManager
         public MainWindow()
         {
             InitializeComponent();
-            ((OnlineKeywordSuffleViewModel)DataContext).ScrollToBottomRequestedE += ScrollResultToBottom;
+            ((OnlineKeywordSuffleViewModel)DataContext).ScrollToBottomRequested += ScrollResultToBottom;
         }
 
         private void ScrollResultToBottom()

@@ -688,7 +688,7 @@ namespace KeywordAnalysisManager.ViewModel
 
                         CompleteKeywords = CompleteKeywords.Distinct().ToList();
                         CompleteKeywords = CompleteKeywords.OrderBy(x => x.RelationKeyword).ToList();
-                        foreach (var CompleteKeyowrd in CompleteKeywords)
+                        foreach (var CompleteKeyword in CompleteKeywords)
                         {
                             try
                             {
@@ -697,10 +697,10 @@ namespace KeywordAnalysisManager.ViewModel
                                     ResultData result = new ResultData
                                     {
                                         Index = ResultDatas.Count + 1,
-                                        RelationKeyword = CompleteKeyowrd.RelationKeyword,
+                                        RelationKeyword = CompleteKeyword.RelationKeyword,
                                     };
                                     ResultDatas.Add(result);
-                                    ScrollToBottomRequestedE?.Invoke();
+                                    ScrollToBottomRequested?.Invoke();
                                 }));
                             }
                             catch (ThreadAbortException)

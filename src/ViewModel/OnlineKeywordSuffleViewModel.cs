@@ -139,7 +139,7 @@ namespace KeywordAnalysisManager.ViewModel
         /// <summary>
         /// 결과가 추가될 때마다 결과 목록을 맨 아래로 스크롤하도록 뷰에 알립니다.
         /// </summary>
-        public event Action ScrollToBottomRequestedE;
+        public event Action ScrollToBottomRequested;
         #endregion
 
         #region 커맨드
