@@ -138,7 +138,7 @@ namespace KeywordAnalysisManager.ViewModel
                     return;
 
                 //"기존 방식은 for문안에 remove 시키면서 originlist의 카운트가 바뀌고 넘어간 item이 남는 경우가 생김"
-                DispatcherService.Invoke((System.Action)(() =>
+                DispatcherService.Invoke(() =>
                 {
                     //삭제
                     for (int i = ResultDatas.Count - 1; i > -1; i--)
@@ -150,7 +150,7 @@ namespace KeywordAnalysisManager.ViewModel
                     //인덱스 재부여
                     for (int i = 0; i < ResultDatas.Count; i++)
                         ResultDatas[i].Index = i + 1;
-                }));
+                });
             }
             catch (ThreadAbortException)
             {

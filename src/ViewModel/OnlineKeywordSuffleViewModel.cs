@@ -213,14 +213,14 @@ namespace KeywordAnalysisManager.ViewModel
                     Module_Main.ShowMessageBox(null, "키워드를 입력해주세요.");
                     return;
                 }
-                DispatcherService.Invoke((System.Action)(() =>
+                DispatcherService.Invoke(() =>
                 {
                     keywordDatas.Add(new KeywordData()
                     {
                         Index = keywordDatas.Count + 1,
                         keyword = Keyword.Trim()
                     });
-                }));
+                });
             }
             catch (ThreadAbortException)
             {
@@ -296,14 +296,14 @@ namespace KeywordAnalysisManager.ViewModel
                 Module_Main.ShowMessageBoxYesNo("", "선택한 키워드 항목을 삭제하시겠습니까?");
                 if (Module_Main.messagebox == false)
                     return;
-                DispatcherService.Invoke((System.Action)(() =>
+                DispatcherService.Invoke(() =>
                 {
                     for (int i = keywordDatas.Count - 1; i > -1; i--)
                         if (keywordDatas[i].Checked == true)
                             keywordDatas.RemoveAt(i);
                     for (int i = 0; i < keywordDatas.Count; i++)
                         keywordDatas[i].Index = i + 1;
-                }));
+                });
             }
             catch (ThreadAbortException)
             {
@@ -379,10 +379,10 @@ namespace KeywordAnalysisManager.ViewModel
                 Module_Main.ShowMessageBoxYesNo("", "키워드 항목을 전체 삭제하시겠습니까?");
                 if (Module_Main.messagebox == false)
                     return;
-                DispatcherService.Invoke((System.Action)(() =>
+                DispatcherService.Invoke(() =>
                 {
                     keywordDatas.Clear();
-                }));
+                });
             }
             catch (ThreadAbortException)
             {
