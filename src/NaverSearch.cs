@@ -62,17 +62,17 @@ namespace KeywordAnalysisManager
                                     Data = relationKeyword,
                                 });
                             }
-                            catch (ThreadAbortException ex) { break; }
+                            catch (ThreadAbortException) { break; }
                             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
                         }
 
                         Thread.Sleep(Delay * 1000);
                     }
-                    catch (ThreadAbortException ex) { break; }
+                    catch (ThreadAbortException) { break; }
                     catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
 
             return relationKeywords;
@@ -108,7 +108,7 @@ namespace KeywordAnalysisManager
                     });
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
 
             return result;
@@ -167,7 +167,7 @@ namespace KeywordAnalysisManager
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
             finally
             {
@@ -357,7 +357,7 @@ namespace KeywordAnalysisManager
                     }
                 }
             }
-            catch (ThreadAbortException ex) { return shoppingLists; }
+            catch (ThreadAbortException) { return shoppingLists; }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
 
             return shoppingLists;

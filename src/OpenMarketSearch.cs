@@ -40,7 +40,7 @@ namespace KeywordAnalysisManager
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
 
             try
@@ -68,7 +68,7 @@ namespace KeywordAnalysisManager
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
 
             try
@@ -109,7 +109,7 @@ namespace KeywordAnalysisManager
                     System.Diagnostics.Debug.WriteLine("null");
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
 
             return result;

@@ -35,7 +35,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule241(List<KeywordData> tmp2, List<KeywordData> tmp4, List<KeywordData> tmp1, int maxcnt, List<ResultData> rs)
@@ -61,7 +61,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule243(List<KeywordData> tmp2, List<KeywordData> tmp4, List<KeywordData> tmp3, int maxcnt, List<ResultData> rs)
@@ -88,7 +88,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule312(List<KeywordData> tmp3, List<KeywordData> tmp1, List<KeywordData> tmp2, int maxcnt, List<ResultData> rs)
@@ -115,7 +115,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule314(List<KeywordData> tmp3, List<KeywordData> tmp1, List<KeywordData> tmp4, int maxcnt, List<ResultData> rs)
@@ -142,7 +142,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule321(List<KeywordData> tmp3, List<KeywordData> tmp2, List<KeywordData> tmp1, int maxcnt, List<ResultData> rs)
@@ -169,7 +169,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule324(List<KeywordData> tmp3, List<KeywordData> tmp2, List<KeywordData> tmp4, int maxcnt, List<ResultData> rs)
@@ -195,7 +195,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule341(List<KeywordData> tmp3, List<KeywordData> tmp4, List<KeywordData> tmp1, int maxcnt, List<ResultData> rs)
@@ -222,7 +222,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule342(List<KeywordData> tmp3, List<KeywordData> tmp4, List<KeywordData> tmp2, int maxcnt, List<ResultData> rs)
@@ -249,7 +249,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule412(List<KeywordData> tmp4, List<KeywordData> tmp1, List<KeywordData> tmp2, int maxcnt, List<ResultData> rs)
@@ -276,7 +276,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule413(List<KeywordData> tmp4, List<KeywordData> tmp1, List<KeywordData> tmp3, int maxcnt, List<ResultData> rs)
@@ -303,7 +303,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule421(List<KeywordData> tmp4, List<KeywordData> tmp2, List<KeywordData> tmp1, int maxcnt, List<ResultData> rs)
@@ -330,7 +330,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule423(List<KeywordData> tmp4, List<KeywordData> tmp2, List<KeywordData> tmp3, int maxcnt, List<ResultData> rs)
@@ -357,7 +357,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule431(List<KeywordData> tmp4, List<KeywordData> tmp3, List<KeywordData> tmp1, int maxcnt, List<ResultData> rs)
@@ -384,7 +384,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule432(List<KeywordData> tmp4, List<KeywordData> tmp3, List<KeywordData> tmp2, int maxcnt, List<ResultData> rs)
@@ -411,7 +411,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule1234(List<KeywordData> tmp1, List<KeywordData> tmp2, List<KeywordData> tmp3, List<KeywordData> tmp4, int maxcnt, List<ResultData> rs)
@@ -441,7 +441,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule1243(List<KeywordData> tmp1, List<KeywordData> tmp2, List<KeywordData> tmp4, List<KeywordData> tmp3, int maxcnt, List<ResultData> rs)
@@ -471,7 +471,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule1324(List<KeywordData> tmp1, List<KeywordData> tmp3, List<KeywordData> tmp2, List<KeywordData> tmp4, int maxcnt, List<ResultData> rs)
@@ -501,7 +501,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule1342(List<KeywordData> tmp1, List<KeywordData> tmp3, List<KeywordData> tmp4, List<KeywordData> tmp2, int maxcnt, List<ResultData> rs)
@@ -531,7 +531,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule1423(List<KeywordData> tmp1, List<KeywordData> tmp4, List<KeywordData> tmp2, List<KeywordData> tmp3, int maxcnt, List<ResultData> rs)
@@ -561,7 +561,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         public void WorkRule1432(List<KeywordData> tmp1, List<KeywordData> tmp4, List<KeywordData> tmp3, List<KeywordData> tmp2, int maxcnt, List<ResultData> rs)
@@ -591,7 +591,7 @@ namespace KeywordAnalysisManager.ViewModel
                     }
                 }
             }
-            catch (ThreadAbortException ex) { }
+            catch (ThreadAbortException) { }
             catch (Exception ex) { System.Diagnostics.Debug.WriteLine(ex.ToString()); }
         }
         #endregion
