@@ -14,7 +14,7 @@ namespace KeywordAnalysisManager
 {
     class NaverSearch
     {
-        public static List<ChildData> Search_Relation(List<ChildData> Keywords, int i, bool IsUsing_Mobile, int Delay)
+        public static List<ChildData> Search_Relation(List<ChildData> Keywords, int Depth, bool IsUsing_Mobile, int Delay)
         {
             List<ChildData> relationKeywords = new List<ChildData>();
             try
@@ -58,7 +58,7 @@ namespace KeywordAnalysisManager
 
                                 relationKeywords.Add(new ChildData()
                                 {
-                                    Type = i + "차연관",
+                                    Type = Depth + "차연관",
                                     Data = relationKeyword,
                                 });
                             }
@@ -98,8 +98,8 @@ namespace KeywordAnalysisManager
                     response = response.Substring(0, response.LastIndexOf(')')).Trim();
                 }
 
-                JObject htmlParser = JObject.Parse(response);
-                foreach (JToken item in htmlParser["items"][0] as JArray)
+                JObject json = JObject.Parse(response);
+                foreach (JToken item in json["items"][0] as JArray)
                 {
                     result.Add(new ChildData()
                     {
@@ -244,30 +244,24 @@ namespace KeywordAnalysisManager
 
                     htmlDocument.LoadHtml(htmlDocument.DocumentNode.SelectSingleNode("//script[@id='__NEXT_DATA__']").InnerHtml);
 
-                    JObject htmlParser = JObject.Parse(htmlDocument.Text);
-                    if (htmlParser["props"] == null) { return shoppingLists; }
-                    if (htmlParser["props"]["pageProps"] == null) { return shoppingLists; }
-                    if (htmlParser["props"]["pageProps"]["initialState"] == null) { return shoppingLists; }
+                    JObject json = JObject.Parse(htmlDocument.Text);
+                    if (json["props"] == null) { return shoppingLists; }
+                    if (json["props"]["pageProps"] == null) { return shoppingLists; }
+                    if (json["props"]["pageProps"]["initialState"] == null) { return shoppingLists; }
 
-                    string jObject2 = htmlParser["props"]["pageProps"]["initialState"].ToString();
-                    if (jObject2.IndexOf('"') == 0) jObject2 = jObject2.Substring(1);
-                    if (jObject2.LastIndexOf('"') == jObject2.Length - 1) jObject2 = jObject2.Substring(0, jObject2.Length - 1);
+                    string initialState = json["props"]["pageProps"]["initialState"].ToString();
+                    if (initialState.IndexOf('"') == 0) initialState = initialState.Substring(1);
+                    if (initialState.LastIndexOf('"') == initialState.Length - 1) initialState = initialState.Substring(0, initialState.Length - 1);
 
-                    htmlParser = JObject.Parse(jObject2);
+                    json = JObject.Parse(initialState);
 
-                    JArray temp = new JArray();
-                    if ((htmlParser["compositeProducts"]["list"] as JArray).Count > 0)
+                    if ((json["compositeProducts"]["list"] as JArray).Count > 0)
                     {
                         shoppingLists.Clear();
                     }
-                    foreach (var item in htmlParser["compositeProducts"]["list"] as JArray)
+                    foreach (var item in json["compositeProducts"]["list"] as JArray)
                     {
-                        if (temp.Count == 1)
-                            break;
-
                         if (item["item"]["id"] == null) continue;
-                        if (temp.Count == 1)
-                            break;
 
                         string productTitle = item["item"]["productTitle"].ToString();
 

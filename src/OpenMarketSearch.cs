@@ -27,10 +27,10 @@ namespace KeywordAnalysisManager
                     searchUrl = "https://frontapi.gmarket.co.kr/autocompleteV2/kr/json/" + HttpUtility.UrlEncode(Keyword);
 
                 string response = WebController.GET(searchUrl, cookieContainer, Encoding.UTF8, string.Empty);
-                JObject htmlParser = JObject.Parse(response);
-                if (htmlParser["Data"] != null)
+                JObject json = JObject.Parse(response);
+                if (json["Data"] != null)
                 {
-                    foreach (var item in htmlParser["Data"])
+                    foreach (var item in json["Data"])
                     {
                         result.Add(new ChildData()
                         {
@@ -55,10 +55,10 @@ namespace KeywordAnalysisManager
                 string response = WebController.GET(searchUrl, cookieContainer, Encoding.UTF8, string.Empty);
                 response = response.Replace("jQuery(", "");
                 response = response.Replace(");", "");
-                JObject htmlParser = JObject.Parse(response);
-                if (htmlParser["RecommendKeyword"] != null)
+                JObject json = JObject.Parse(response);
+                if (json["RecommendKeyword"] != null)
                 {
-                    foreach (var item in htmlParser["RecommendKeyword"])
+                    foreach (var item in json["RecommendKeyword"])
                     {
                         result.Add(new ChildData()
                         {
@@ -81,12 +81,12 @@ namespace KeywordAnalysisManager
                     searchUrl = "https://m.11st.co.kr/MW/Common/getSearchAutoCompleteAjax.tmall?getAutoCompleteKey=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(Keyword));
 
                 string response = WebController.GET(searchUrl, cookieContainer, Encoding.UTF8, string.Empty);
-                JObject htmlParser = JObject.Parse(response);
+                JObject json = JObject.Parse(response);
 
-                if (htmlParser["AKCResult"] != null)
+                if (json["AKCResult"] != null)
                 {
-                    System.Diagnostics.Debug.WriteLine("no null :: " + (htmlParser["AKCResult"] as JArray).Count);
-                    foreach (var item in htmlParser["AKCResult"] as JArray)
+                    System.Diagnostics.Debug.WriteLine("no null :: " + (json["AKCResult"] as JArray).Count);
+                    foreach (var item in json["AKCResult"] as JArray)
                     {
                         string data = string.Empty;
 
