@@ -267,9 +267,8 @@ namespace KeywordAnalysisManager
         {
             try
             {
-                string ExePath = outputFile;
                 DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
-                using (FileStream fsEncrypted = new FileStream(ExePath, FileMode.Create))
+                using (FileStream fsEncrypted = new FileStream(outputFile, FileMode.Create))
                 using (CryptoStream cryptostream = new CryptoStream(fsEncrypted,
                     DES.CreateEncryptor(DESKey, DESKey),
                     CryptoStreamMode.Write))
@@ -293,7 +292,6 @@ namespace KeywordAnalysisManager
         //파일 원상 복구
         private void DecryptFile(String inputFile, String outputFile)
         {
-            UnicodeEncoding UE = new UnicodeEncoding();
             using (FileStream fsInput = new FileStream(inputFile, FileMode.Open))
             using (CryptoStream cryptostream = new CryptoStream(fsInput, DES.CreateDecryptor(), CryptoStreamMode.Read))
             using (FileStream fsDecrypted = new FileStream(outputFile, FileMode.Create))
@@ -333,7 +331,6 @@ namespace KeywordAnalysisManager
         {
             HashAlgorithm hashAlgorithm;
             byte[] bytes;
-            UnicodeEncoding ue = new UnicodeEncoding();
             hashAlgorithm = new MD5CryptoServiceProvider();
             bytes = hashAlgorithm.ComputeHash(Encoding.Default.GetBytes(Data));
             return Convert.ToBase64String(bytes);
@@ -371,7 +368,7 @@ namespace KeywordAnalysisManager
             }
         }
 
-        public static void WindowResotre(Window window)
+        public static void WindowRestore(Window window)
         {
             if (_MainWindow.WindowState == WindowState.Normal)
             {
@@ -383,7 +380,7 @@ namespace KeywordAnalysisManager
             }
         }
 
-        public static void WindowMiniMize(Window window)
+        public static void WindowMinimize(Window window)
         {
             window.WindowState = WindowState.Minimized;
         }
@@ -447,12 +444,7 @@ namespace KeywordAnalysisManager
         }
         public static string FriendlyName()
         {
-            string ProductName = HKLM_GetString(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName");
-            if (ProductName != "")
-            {
-                return ProductName;
-            }
-            return "";
+            return HKLM_GetString(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName");
         }
 
         /// <summary>
@@ -490,7 +482,7 @@ namespace KeywordAnalysisManager
                 long FreePhysicalMemory = long.Parse(mo["FreePhysicalMemory"].ToString());
 
                 long UsageMemory = TotalVisibleMemory - FreePhysicalMemory;
-                Memoryresult = int.Parse((100 * UsageMemory / TotalVisibleMemory).ToString());
+                Memoryresult = (int)(100 * UsageMemory / TotalVisibleMemory);
             }
             return Memoryresult;
         }
