@@ -1,10 +1,4 @@
-/*
- * Keeps one static table from region-name strings to integer codes; the empty constructor sets
- * nothing, so lookups read the class directly.
- */
 using System.Collections.Generic;
-using KeywordAnalysisManager.Helper;
-
 
 namespace KeywordAnalysisManager.Helper
 {
@@ -15,9 +9,8 @@ namespace KeywordAnalysisManager.Helper
         }
 
         /// <summary>
-        /// Keys need an exact string match, and the indexer throws KeyNotFoundException for any
-        /// other name. Codes 1 to 17 cover the regions, 99 marks the unknown domestic location and
-        /// 0 marks outside Korea.
+        /// Codes 1 to 17 cover the regions, 99 marks the unknown domestic location and 0 marks
+        /// outside Korea.
         /// </summary>
         public static Dictionary<string, int> LocationCodes = new Dictionary<string, int>
         {

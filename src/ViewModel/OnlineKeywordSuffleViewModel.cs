@@ -13,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Collections.Concurrent;
-using KeywordAnalysisManager.ViewModel;
 
 namespace KeywordAnalysisManager.ViewModel
 {
@@ -428,7 +427,7 @@ namespace KeywordAnalysisManager.ViewModel
                 {
                     try
                     {
-                        var sfd = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + $"\\키워드조합기_{DateTime.Now.ToString("yyyy년MM월dd일HH시mm분ss초")}.csv";
+                        var filePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + $"\\키워드조합기_{DateTime.Now.ToString("yyyy년MM월dd일HH시mm분ss초")}.csv";
                         foreach (var i in ResultDatas)
                         {
                             var value = string.Empty;
@@ -442,7 +441,7 @@ namespace KeywordAnalysisManager.ViewModel
 
                             value += "\n";
                             if (!string.IsNullOrEmpty(value.Trim()))
-                                File.AppendAllText(sfd, value, Encoding.Default);
+                                File.AppendAllText(filePath, value, Encoding.Default);
                         }
                         Module_Main.ShowMessageBox("", "바탕화면 저장완료");
                     }
